@@ -37,4 +37,13 @@ namespace CalsaNia.My {
             }
         }
     }
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal static class MySettingsProperty {
+        internal static global::CalsaNia.My.MySettings Settings {
+            get {
+                return global::CalsaNia.My.MySettings.Default;
+            }
+        }
+    }
 }

@@ -1,0 +1,7 @@
+namespace CalsaNia {
+    static class Program {
+        static void Main() {
+            global::CalsaNia.Main.Run();
+        }
+    }
+}
