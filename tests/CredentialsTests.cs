@@ -2,13 +2,11 @@ namespace CalsaNia.Tests;
 
 public class CredentialsTests
 {
-    static readonly string NoNetwork = $"http://127.0.0.1:{ProgramRun.FreePort()}";
-
     [Fact]
     public void AsksUntilValidThenKeepsThemForTheNextRun()
     {
         var dataHome = ProgramRun.NewDataHome();
-        using (var run = new ProgramRun(dataHome, NoNetwork))
+        using (var run = new ProgramRun(dataHome, ProgramRun.NoInternet))
         {
             run.WaitFor("Configuring Elevate");
             run.WaitFor("Please Enter Elevate API Key:");
@@ -21,7 +19,7 @@ public class CredentialsTests
             run.Send("secret12");
             Assert.DoesNotContain("Please Enter", run.WaitFor("Configuring Elevate"));
         }
-        using (var run = new ProgramRun(dataHome, NoNetwork))
+        using (var run = new ProgramRun(dataHome, ProgramRun.NoInternet))
         {
             run.WaitFor("Configuring Elevate");
             Assert.DoesNotContain("Please Enter", run.WaitFor("Configuring Elevate"));
@@ -32,7 +30,7 @@ public class CredentialsTests
     public void StoredValuesBelowTheMinimumAreAskedForAgain()
     {
         var dataHome = ProgramRun.NewDataHome();
-        using (var run = new ProgramRun(dataHome, NoNetwork))
+        using (var run = new ProgramRun(dataHome, ProgramRun.NoInternet))
         {
             run.WaitFor("Please Enter Elevate API Key:");
             run.Send("abcde");
@@ -41,7 +39,7 @@ public class CredentialsTests
         }
         var config = Directory.GetFiles(dataHome, "user.config", SearchOption.AllDirectories).Single();
         File.WriteAllText(config, File.ReadAllText(config).Replace("secret12", "secret7"));
-        using (var run = new ProgramRun(dataHome, NoNetwork))
+        using (var run = new ProgramRun(dataHome, ProgramRun.NoInternet))
         {
             run.WaitFor("Configuring Elevate");
             run.WaitFor("Please Enter Elevate API Key:");

@@ -33,6 +33,25 @@ sealed class ProgramRun : IDisposable
         });
     }
 
+    // http_proxy addresses: the stubs/Endpoint.cs stand-in for the Internet, started once for the
+    // whole test run, and a loopback port that nothing listens on.
+    public static string Internet => endpoint.Value;
+    public static readonly string NoInternet = $"http://127.0.0.1:{FreePort()}";
+
+    static readonly Lazy<string> endpoint = new(() =>
+    {
+        var port = FreePort();
+        var start = new ProcessStartInfo("dotnet", $"run {Path.Combine(Root, "stubs/Endpoint.cs")} -- {port}")
+        {
+            RedirectStandardOutput = true,
+        };
+        var standIn = Process.Start(start)!;
+        AppDomain.CurrentDomain.ProcessExit += (_, _) => standIn.Kill(true);
+        if (!standIn.StandardOutput.ReadLineAsync().Wait(TimeSpan.FromSeconds(120)))
+            throw new TimeoutException("The endpoint stand-in did not start.");
+        return $"http://127.0.0.1:{port}";
+    });
+
     public static string NewDataHome() => Directory.CreateTempSubdirectory("calsania-").FullName;
 
     // A loopback port that nothing listens on once this returns.
