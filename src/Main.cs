@@ -175,8 +175,16 @@ namespace CalsaNia {
                     Process process;
                     process = new Process();
                     // With the .NET Framework default of UseShellExecute, a URL opens in the
-                    // default browser.
-                    Process.Start(webLink);
+                    // default browser. Mono on Unix cannot shell-execute a URL, so there xdg-open
+                    // hands it to the default browser.
+                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    {
+                        Process.Start("xdg-open", webLink);
+                    }
+                    else
+                    {
+                        Process.Start(webLink);
+                    }
                     Console.WriteLine("");
                     Console.WriteLine("");
                     Console.WriteLine("Querying Customer... OK");

@@ -2,19 +2,10 @@ namespace CalsaNia.Tests;
 
 public class ConnectionTests
 {
-    static ProgramRun StartWithCredentials(string proxy)
-    {
-        var run = new ProgramRun(ProgramRun.NewDataHome(), proxy);
-        run.WaitFor("Please Enter Elevate API Key:");
-        run.Send("abcde");
-        run.Send("secret12");
-        return run;
-    }
-
     [Fact]
     public void ReachableShowsTheConnectionWithTheMaskedSecret()
     {
-        using var run = StartWithCredentials(ProgramRun.Internet);
+        using var run = ProgramRun.StartWithCredentials(ProgramRun.Internet);
         run.WaitFor("Unable to reach Elevate API endpoint. Retrying!");
         Assert.DoesNotContain("Unable", run.WaitFor("Connection Established!"));
         run.WaitFor("Connected via Key: [abcde] with API Secret: [secre#############]");
@@ -25,7 +16,7 @@ public class ConnectionTests
     [Fact]
     public void UnreachableStartsOver()
     {
-        using var run = StartWithCredentials(ProgramRun.NoInternet);
+        using var run = ProgramRun.StartWithCredentials(ProgramRun.NoInternet);
         run.WaitFor("Unable to reach Elevate API endpoint. Retrying!");
         Assert.DoesNotContain("Connection Established!", run.WaitFor("Unable to reach Elevate API endpoint. No Internet!"));
         run.WaitFor("Configuring Elevate");

@@ -30,11 +30,8 @@ public class CredentialsTests
     public void StoredValuesBelowTheMinimumAreAskedForAgain()
     {
         var dataHome = ProgramRun.NewDataHome();
-        using (var run = new ProgramRun(dataHome, ProgramRun.NoInternet))
+        using (var run = ProgramRun.StartWithCredentials(ProgramRun.NoInternet, dataHome))
         {
-            run.WaitFor("Please Enter Elevate API Key:");
-            run.Send("abcde");
-            run.Send("secret12");
             run.WaitFor("Unable to reach Elevate API endpoint. Retrying!");
         }
         var config = Directory.GetFiles(dataHome, "user.config", SearchOption.AllDirectories).Single();

@@ -23,6 +23,7 @@ sealed class ProgramRun : IDisposable
         };
         start.Environment["XDG_DATA_HOME"] = dataHome;
         start.Environment["http_proxy"] = proxy;
+        start.Environment["BROWSER"] = Path.Combine(Root, "stubs/browser");
         process = Process.Start(start)!;
         Task.Run(async () =>
         {
@@ -62,6 +63,16 @@ sealed class ProgramRun : IDisposable
         var port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         return port;
+    }
+
+    // A first run with no saved settings, given the key abcde and the secret secret12.
+    public static ProgramRun StartWithCredentials(string proxy, string? dataHome = null)
+    {
+        var run = new ProgramRun(dataHome ?? NewDataHome(), proxy);
+        run.WaitFor("Please Enter Elevate API Key:");
+        run.Send("abcde");
+        run.Send("secret12");
+        return run;
     }
 
     public void Send(string line) => process.StandardInput.WriteLine(line);
