@@ -179,12 +179,13 @@ namespace CalsaNia {
                     // hands it to the default browser.
                     if (Environment.OSVersion.Platform == PlatformID.Unix)
                     {
-                        Process.Start("xdg-open", webLink);
+                        Process.Start("xdg-open", webLink)?.Dispose();
                     }
                     else
                     {
-                        Process.Start(webLink);
+                        Process.Start(webLink)?.Dispose();
                     }
+                    process.Dispose();
                     Console.WriteLine("");
                     Console.WriteLine("");
                     Console.WriteLine("Querying Customer... OK");
