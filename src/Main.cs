@@ -157,10 +157,10 @@ namespace CalsaNia {
                         break;
                     }
 
-                    var scramblingNum = new Random();
+                    var delayRandomizer = new Random();
                     // Waits between 15 and just under 120 seconds, because the upper bound of Next
                     // is exclusive.
-                    System.Threading.Thread.Sleep(scramblingNum.Next(15000, 120000));
+                    System.Threading.Thread.Sleep(delayRandomizer.Next(15000, 120000));
                     var numberRandomizer = new Random();
                     string generatedPhoneNumber;
                     // The prefix is 200–987, and the next part is 1111111–9999998. For example,
