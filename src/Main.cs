@@ -171,7 +171,7 @@ namespace CalsaNia {
                     string webLink;
                     webLink = "https://crm.example/office/?wwopt=crm_record_phone&wwopv=" + Strings.Trim(generatedPhoneNumber) + "&wwid=ACCOUNT_ID_PLACEHOLDER";
                     Console.WriteLine("Please wait, system is routing...");
-                    System.Threading.Thread.Sleep(Conversions.ToInteger("1"));
+                    System.Threading.Thread.Sleep(1);
                     Process process;
                     process = new Process();
                     // With the .NET Framework default of UseShellExecute, a URL opens in the
@@ -190,7 +190,7 @@ namespace CalsaNia {
                     Console.WriteLine("");
                     Console.WriteLine("Querying Customer... OK");
                     Console.WriteLine("");
-                    System.Threading.Thread.Sleep(Conversions.ToInteger("1000"));
+                    System.Threading.Thread.Sleep(1000);
                     // The increased count is shown in the Calls field on the next pass of the
                     // inner loop.
                     num = checked(num + 1);
