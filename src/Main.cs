@@ -172,8 +172,6 @@ namespace CalsaNia {
                     webLink = "https://crm.example/office/?wwopt=crm_record_phone&wwopv=" + Strings.Trim(generatedPhoneNumber) + "&wwid=ACCOUNT_ID_PLACEHOLDER";
                     Console.WriteLine("Please wait, system is routing...");
                     System.Threading.Thread.Sleep(1);
-                    Process process;
-                    process = new Process();
                     // With the .NET Framework default of UseShellExecute, a URL opens in the
                     // default browser. Mono on Unix cannot shell-execute a URL, so there xdg-open
                     // hands it to the default browser.
@@ -185,7 +183,6 @@ namespace CalsaNia {
                     {
                         Process.Start(webLink)?.Dispose();
                     }
-                    process.Dispose();
                     Console.WriteLine("");
                     Console.WriteLine("");
                     Console.WriteLine("Querying Customer... OK");
