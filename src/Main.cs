@@ -162,14 +162,12 @@ namespace CalsaNia {
                     // is exclusive.
                     System.Threading.Thread.Sleep(delayRandomizer.Next(15000, 120000));
                     var numberRandomizer = new Random();
-                    string generatedPhoneNumber;
                     // The prefix is 200–987, and the next part is 1111111–9999998. For example,
                     // 415 and 5551234 give "4155551234", always ten digits.
-                    generatedPhoneNumber = Conversions.ToString(numberRandomizer.Next(200, 988));
+                    string generatedPhoneNumber = Conversions.ToString(numberRandomizer.Next(200, 988));
                     generatedPhoneNumber += Conversions.ToString(numberRandomizer.Next(1111111, 9999999));
                     Console.ForegroundColor = ConsoleColor.White;
-                    string webLink;
-                    webLink = "https://crm.example/office/?wwopt=crm_record_phone&wwopv=" + Strings.Trim(generatedPhoneNumber) + "&wwid=ACCOUNT_ID_PLACEHOLDER";
+                    string webLink = "https://crm.example/office/?wwopt=crm_record_phone&wwopv=" + Strings.Trim(generatedPhoneNumber) + "&wwid=ACCOUNT_ID_PLACEHOLDER";
                     Console.WriteLine("Please wait, system is routing...");
                     System.Threading.Thread.Sleep(1);
                     // With the .NET Framework default of UseShellExecute, a URL opens in the
